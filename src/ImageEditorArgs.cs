@@ -192,6 +192,16 @@ namespace Syncfusion.Blazor.ImageEditor
         /// Gets the toolbar items which is to be rendered in the list of toolbar item collection.
         /// </summary>
         public ImageEditorToolbarItemModel Item { get; set; }
+
+        /// <summary>
+        /// Gets or sets the id of the device menu item that was selected.
+        /// </summary>
+        public string ToolBarItem { get; set; }
+
+        /// <summary>
+        /// Gets or sets the pointer event of that selection.
+        /// </summary>
+        public Microsoft.AspNetCore.Components.Web.MouseEventArgs Event { get; set; }
     }
 
     /// <summary>

@@ -514,6 +514,14 @@ namespace Syncfusion.Blazor.ImageEditor
         }
 
         /// <summary>
+        /// Hands the contextual item selectors to the script, which then shows exactly those items.
+        /// </summary>
+        private async Task CustomToolbarItemRender()
+        {
+            await this.InvokeMethod("sfBlazor.ImageEditor.updateToolbar", this.dataId, this.customToolbarItem);
+        }
+
+        /// <summary>
         /// Builds the list of CSS selectors that the context toolbar shows for a shape. An image
         /// gets no annotation button or main separator. Every other shape starts with both.
         /// </summary>

@@ -27,7 +27,7 @@ namespace Syncfusion.Blazor.ImageEditor
             var item = args.Items.FirstOrDefault(item => item.Text == arrowStartContent);
             if (item != null)
             {
-                await InvokeMethod("dalbeVex.ImageEditor.updateShapeStroke", args.Element, item.Id, null);
+                await InvokeMethod("sfBlazor.ImageEditor.updateShapeStroke", args.Element, item.Id, null);
             }
         }
 
@@ -36,7 +36,7 @@ namespace Syncfusion.Blazor.ImageEditor
             var item = args.Items.FirstOrDefault(item => item.Text == arrowEndContent);
             if (item != null)
             {
-                await InvokeMethod("dalbeVex.ImageEditor.updateShapeStroke", args.Element, item.Id, null);
+                await InvokeMethod("sfBlazor.ImageEditor.updateShapeStroke", args.Element, item.Id, null);
             }
         }
 
@@ -45,7 +45,7 @@ namespace Syncfusion.Blazor.ImageEditor
             var item = args.Items.FirstOrDefault(item => item.Text == shapeStrokeContent);
             if (item != null)
             {
-                await InvokeMethod("dalbeVex.ImageEditor.updateShapeStroke", args.Element, item.Id, null);
+                await InvokeMethod("sfBlazor.ImageEditor.updateShapeStroke", args.Element, item.Id, null);
             }
         }
 
@@ -56,32 +56,32 @@ namespace Syncfusion.Blazor.ImageEditor
         async Task OnBorderWidthSelected(MenuEventArgs args)
         {
             shapeStrokeContent = args.Item.Text;
-            await InvokeMethod("dalbeVex.ImageEditor.updateStrokeWidth", dataId, args.Item.Id);
+            await InvokeMethod("sfBlazor.ImageEditor.updateStrokeWidth", dataId, args.Item.Id);
         }
 
         async Task OnArrowStartSelected(MenuEventArgs args)
         {
             arrowStartContent = args.Item.Text;
-            await InvokeMethod("dalbeVex.ImageEditor.updateArrow", dataId, "startArrow", args.Item.Id);
+            await InvokeMethod("sfBlazor.ImageEditor.updateArrow", dataId, "startArrow", args.Item.Id);
         }
 
         async Task OnArrowEndSelected(MenuEventArgs args)
         {
             arrowEndContent = args.Item.Text;
-            await InvokeMethod("dalbeVex.ImageEditor.updateArrow", dataId, "endArrow", args.Item.Id);
+            await InvokeMethod("sfBlazor.ImageEditor.updateArrow", dataId, "endArrow", args.Item.Id);
         }
 
         async Task ShapeFillColorChanged(ColorPickerEventArgs args)
         {
             // Script is updated before the stored colour, and then the dropdown is toggled closed.
-            await InvokeMethod("dalbeVex.ImageEditor.updateFillColor", dataId, imageEditor, args.CurrentValue.Hex);
+            await InvokeMethod("sfBlazor.ImageEditor.updateFillColor", dataId, imageEditor, args.CurrentValue.Hex);
             fillColorValue = args.CurrentValue.Hex;
             fillColorDropdownButton.CustomDropdownButton.Toggle();
         }
 
         async Task ShapeStrokeColorChanged(ColorPickerEventArgs args)
         {
-            await InvokeMethod("dalbeVex.ImageEditor.updateStrokeColor", dataId, ".e-ie-toolbar-e-shape-color", args.CurrentValue.Hex);
+            await InvokeMethod("sfBlazor.ImageEditor.updateStrokeColor", dataId, ".e-ie-toolbar-e-shape-color", args.CurrentValue.Hex);
             strokeColorValue = args.CurrentValue.Hex;
             strokeColorDropdownButton.CustomDropdownButton.Toggle();
         }
@@ -91,14 +91,14 @@ namespace Syncfusion.Blazor.ImageEditor
         /// </summary>
         async Task PenStrokeColorChanged(ColorPickerEventArgs args)
         {
-            await InvokeMethod("dalbeVex.ImageEditor.updatePenStrokeColor", dataId, ".e-ie-toolbar-e-pen-color", args.CurrentValue.Hex);
+            await InvokeMethod("sfBlazor.ImageEditor.updatePenStrokeColor", dataId, ".e-ie-toolbar-e-pen-color", args.CurrentValue.Hex);
             strokeColorValue = args.CurrentValue.Hex;
             penColorDropdownButton.CustomDropdownButton.Toggle();
         }
 
         async Task LineStrokeColorChanged(ColorPickerEventArgs args)
         {
-            await InvokeMethod("dalbeVex.ImageEditor.updateStrokeColor", dataId, ".e-ie-toolbar-e-line-color", args.CurrentValue.Hex);
+            await InvokeMethod("sfBlazor.ImageEditor.updateStrokeColor", dataId, ".e-ie-toolbar-e-line-color", args.CurrentValue.Hex);
             strokeColorValue = args.CurrentValue.Hex;
             lineColorDropdownButton.CustomDropdownButton.Toggle();
         }
@@ -134,7 +134,7 @@ namespace Syncfusion.Blazor.ImageEditor
             }
             if (item != null)
             {
-                await InvokeMethod("dalbeVex.ImageEditor.updateShapeStroke", args.Element, item.Id, null);
+                await InvokeMethod("sfBlazor.ImageEditor.updateShapeStroke", args.Element, item.Id, null);
             }
         }
 
@@ -165,13 +165,13 @@ namespace Syncfusion.Blazor.ImageEditor
                     frameBorderContent = args.Item.Text;
                     break;
             }
-            await InvokeMethod("dalbeVex.ImageEditor.updateFrameValue", dataId, type, args.Item.Id);
+            await InvokeMethod("sfBlazor.ImageEditor.updateFrameValue", dataId, type, args.Item.Id);
         }
 
         async Task FrameColorChanged(ColorPickerEventArgs args, string type)
         {
             // Any type other than "color" is treated as the gradient colour.
-            await InvokeMethod("dalbeVex.ImageEditor.updateFrameColor", dataId, imageEditor, args.CurrentValue.Hex, type);
+            await InvokeMethod("sfBlazor.ImageEditor.updateFrameColor", dataId, imageEditor, args.CurrentValue.Hex, type);
             if (type == "color")
             {
                 frameColorValue = args.CurrentValue.Hex;
@@ -197,43 +197,13 @@ namespace Syncfusion.Blazor.ImageEditor
                     colorType = "_frameGradientColor";
                 // The target element id is the component ID plus a suffix, for example ID "ie1"
                 // gives "ie1_shapeFillColor".
-                await InvokeMethod("dalbeVex.ImageEditor.selFillColor", ID + colorType, args.Element);
+                await InvokeMethod("sfBlazor.ImageEditor.selFillColor", ID + colorType, args.Element);
             }
-        }
-
-        async Task ToolbarCreated()
-        {
-            await InvokeMethod("dalbeVex.ImageEditor.bottomToolbarCreated", dataId);
-            if (Toolbar != null)
-                await InvokeMethod("dalbeVex.ImageEditor.updateToolbar", dataId, Toolbar);
-        }
-
-        async Task BottomToolbarCreated()
-        {
-            // Crop and frame setup runs when no custom toolbar is given, or when the given toolbar
-            // has an item with the matching prefix icon. Each feature found is recorded in
-            // CheckUpdates, which is created on first use, so a toolbar without both icons leaves
-            // it null or partly filled.
-            if (Toolbar == null || (Toolbar != null && Toolbar.Find(toolbarItem => toolbarItem.PrefixIcon == "e-ie-crop") != null))
-            {
-                CheckUpdates ??= new List<string>();
-                CheckUpdates.Add("CropObject");
-                await InvokeMethod("dalbeVex.ImageEditor.updateCrop", true);
-            }
-            if (Toolbar == null || (Toolbar != null && Toolbar.Find(toolbarItem => toolbarItem.PrefixIcon == "e-ie-frame") != null))
-            {
-                CheckUpdates ??= new List<string>();
-                CheckUpdates.Add("FrameObject");
-                await InvokeMethod("dalbeVex.ImageEditor.updateFrame");
-            }
-            // Canvas toolbar creation is requested only after crop and frame setup has been
-            // awaited, so it sees their state.
-            await InvokeMethod("dalbeVex.ImageEditor.canvasToolbarCreated", dataId); 
         }
 
         async Task CanvasToolbarCreated()
         {
-            await InvokeMethod("dalbeVex.ImageEditor.canvasToolbarCreated", dataId);
+            await InvokeMethod("sfBlazor.ImageEditor.canvasToolbarCreated", dataId);
         }
 
         async Task ToolbarClicked(ClickEventArgs args)
@@ -244,7 +214,7 @@ namespace Syncfusion.Blazor.ImageEditor
             {
                 isDialogOkBtnClicked = false;
             }
-            await InvokeMethod("dalbeVex.ImageEditor.toolbarClicked", dataId, args.Item.Id);
+            await InvokeMethod("sfBlazor.ImageEditor.toolbarClicked", dataId, args.Item.Id);
             if (args.Item.Id == "shape")
             {
                 annotationIcon = "e-icons e-rectangle";
@@ -303,7 +273,7 @@ namespace Syncfusion.Blazor.ImageEditor
                 // The current value is read from script before the range is set. If
                 // FinetuneSettings gives a range that does not contain this value, the slider
                 // receives a value outside its bounds.
-                sliderValue = await InvokeMethod<int>("dalbeVex.ImageEditor.getSliderValue", false, dataId, item.Id);
+                sliderValue = await InvokeMethod<int>("sfBlazor.ImageEditor.getSliderValue", false, dataId, item.Id);
                 // Each adjustment takes its range from FinetuneSettings when that entry is set,
                 // and otherwise falls back to a fixed default. Hue, opacity, transparency and blur
                 // default to 0..100, and the rest default to -100..100.
@@ -409,17 +379,17 @@ namespace Syncfusion.Blazor.ImageEditor
             {
                 isDialogOkBtnClicked = false;
             }
-            await InvokeMethod("dalbeVex.ImageEditor.quickAccessToolbarClicked", dataId, args.Item.Id);
+            await InvokeMethod("sfBlazor.ImageEditor.quickAccessToolbarClicked", dataId, args.Item.Id);
         }
 
         async Task ContextualToolbarClicked(ClickEventArgs args)
         {
-            await InvokeMethod("dalbeVex.ImageEditor.contextualToolbarClicked", dataId, args.Item.Id);
+            await InvokeMethod("sfBlazor.ImageEditor.contextualToolbarClicked", dataId, args.Item.Id);
         }
 
         async Task SliderValueChanged(Syncfusion.Blazor.Inputs.SliderChangeEventArgs<int> args)
         {
-            await InvokeMethod("dalbeVex.ImageEditor.updateSliderValue", dataId, sliderLabel, args.Value);
+            await InvokeMethod("sfBlazor.ImageEditor.updateSliderValue", dataId, sliderLabel, args.Value);
         }
 
         async Task OnResizeValChange(KeyboardEventArgs args, string type)
@@ -427,7 +397,7 @@ namespace Syncfusion.Blazor.ImageEditor
             // Any key except Enter triggers an aspect resize. Enter sends nothing.
             if (args.Code != "Enter")
             {
-                await InvokeMethod("dalbeVex.ImageEditor.toolbarClicked", dataId, "aspectResize", type);
+                await InvokeMethod("sfBlazor.ImageEditor.toolbarClicked", dataId, "aspectResize", type);
             }
         }
 
@@ -452,7 +422,7 @@ namespace Syncfusion.Blazor.ImageEditor
             // The OK flag decides which action the script receives. It is reset afterwards so a
             // later close with the X button is not taken as a confirmation.
             string action = isDialogOkBtnClicked ? "dlgBtnClick" : "dlgCloseBtnClick";
-            await InvokeMethod("dalbeVex.ImageEditor.updateDialog", dataId, action);
+            await InvokeMethod("sfBlazor.ImageEditor.updateDialog", dataId, action);
             isDialogVisible = false;
             isDialogOkBtnClicked = false;
         }
@@ -536,330 +506,135 @@ namespace Syncfusion.Blazor.ImageEditor
 
         /// <summary>
         /// Script waits for the returned args, so changes that handlers make to them reach the
-        /// script side. An unknown action returns the args unchanged.
+        /// script side. Each entry hands its action and args to the raiser of its kind, which
+        /// raises the host event only for the action it checks; other actions return the args
+        /// unchanged.
         /// </summary>
         [JSInvokable]
         [EditorBrowsable(EditorBrowsableState.Never)]
         public async Task<ZoomEventArgs> ZoomEventAsync(string action, ZoomEventArgs args)
         {
-            switch (action)
-            {
-                case "zooming":
-                    if (Zooming.HasDelegate)
-                    {
-                        await Zooming.InvokeAsync(args);
-                    }
-                    break;
-                case "zoomed":
-                    if (Zoomed.HasDelegate)
-                    {
-                        await Zoomed.InvokeAsync(args);
-                    }
-                    break;
-                case "zoomPointChanged":
-                    if (ZoomPointChanged.HasDelegate)
-                    {
-                        await ZoomPointChanged.InvokeAsync(args);
-                    }
-                    break;
-            }
-
-            return args;
+            return await OnZoom(action, args);
         }
 
         /// <summary>
-        /// Lifecycle events. Only creating, created and destroying are raised, and other actions
-        /// return the args untouched.
+        /// A click on the canvas, raised as Clicked for the "click" action.
         /// </summary>
         [JSInvokable]
         [EditorBrowsable(EditorBrowsableState.Never)]
         public async Task<ImageEditorClickEventArgs> ClickEventAsync(string action, ImageEditorClickEventArgs args)
         {
-            if (action == "creating")
-            {
-                if (Creating.HasDelegate)
-                {
-                    await Creating.InvokeAsync(args);
-                }
-            }
-            else if (action == "created")
-            {
-                if (Created.HasDelegate)
-                {
-                    await Created.InvokeAsync(args);
-                }
-            }
-            else if (action == "destroying")
-            {
-                if (Destroying.HasDelegate)
-                {
-                    await Destroying.InvokeAsync(args);
-                }
-            }
-            return args;
+            return await RaiseRotateCallBack(action, args);
         }
 
         [JSInvokable]
         [EditorBrowsable(EditorBrowsableState.Never)]
         public async Task<RotateEventArgs> RotateEventAsync(string action, RotateEventArgs args)
         {
-            switch (action)
-            {
-                case "rotating":
-                    if (Rotating.HasDelegate)
-                    {
-                        await Rotating.InvokeAsync(args);
-                    }
-                    break;
-                case "rotated":
-                    if (Rotated.HasDelegate)
-                    {
-                        await Rotated.InvokeAsync(args);
-                    }
-                    break;
-            }
-            return args;
+            return await RotateEventAction(action, args);
         }
 
         [JSInvokable]
         [EditorBrowsable(EditorBrowsableState.Never)]
         public async Task<FlipEventArgs> FlipEventAsync(string action, FlipEventArgs args)
         {
-            if (action == "flipping")
-            {
-                if (Flipping.HasDelegate)
-                {
-                    await Flipping.InvokeAsync(args);
-                }
-            }
-            else if (action == "flipped")
-            {
-                if (Flipped.HasDelegate)
-                {
-                    await Flipped.InvokeAsync(args);
-                }
-            }
-            return args;
+            return await RaiseFlipCallBack(action, args);
         }
 
         /// <summary>
-        /// This path also raises ToolbarClicking, using PanEventArgs.
+        /// The pan start and end actions raise OnPanStart and OnPanEnd.
         /// </summary>
         [JSInvokable]
         [EditorBrowsable(EditorBrowsableState.Never)]
         public async Task<PanEventArgs> PanEventAsync(string action, PanEventArgs args)
         {
-            if (action == "panning")
-            {
-                if (Panning.HasDelegate)
-                {
-                    await Panning.InvokeAsync(args);
-                }
-            }
-            else if (action == "panned")
-            {
-                if (Panned.HasDelegate)
-                {
-                    await Panned.InvokeAsync(args);
-                }
-            }
-            else if (action == "toolbarClicking")
-            {
-                if (ToolbarClicking.HasDelegate)
-                {
-                    await ToolbarClicking.InvokeAsync(args);
-                }
-            }
-            return args;
+            return await OnPanTriggerChange(args, action);
         }
 
         [JSInvokable]
         [EditorBrowsable(EditorBrowsableState.Never)]
         public async Task<CropEventArgs> CropEventAsync(string action, CropEventArgs args)
         {
-            if (action == "cropping")
-            {
-                if (Cropping.HasDelegate)
-                {
-                    await Cropping.InvokeAsync(args);
-                }
-            }
-            else if (action == "cropped")
-            {
-                if (Cropped.HasDelegate)
-                {
-                    await Cropped.InvokeAsync(args);
-                }
-            }
-            return args;
+            return await RaiseCropcallBack(action, args);
         }
 
         [JSInvokable]
         [EditorBrowsable(EditorBrowsableState.Never)]
         public async Task<ShapeChangeEventArgs> ShapeEventAsync(string action, ShapeChangeEventArgs args)
         {
-            if (action == "shapeSelected")
-            {
-                if (ShapeSelected.HasDelegate)
-                {
-                    await ShapeSelected.InvokeAsync(args);
-                }
-            }
-            else if (action == "penSelected")
-            {
-                if (PenSelected.HasDelegate)
-                {
-                    await PenSelected.InvokeAsync(args);
-                }
-            }
-            else if (action == "shapeChanged")
-            {
-                if (ShapeChanged.HasDelegate)
-                {
-                    await ShapeChanged.InvokeAsync(args);
-                }
-            }
-            else if (action == "shapeChanging")
-            {
-                if (ShapeChanging.HasDelegate)
-                {
-                    await ShapeChanging.InvokeAsync(args);
-                }
-            }
-            return args;
+            return await ShapeChangeEventAction(action, args);
         }
 
         [JSInvokable]
         [EditorBrowsable(EditorBrowsableState.Never)]
         public async Task<SelectionChangeEventArgs> SelectionEventAsync(string action, SelectionChangeEventArgs args)
         {
-            if (action == "selectionChanged")
-            {
-                if (SelectionChanged.HasDelegate)
-                {
-                    await SelectionChanged.InvokeAsync(args);
-                }
-            }
-            else if (action == "selectionChanging")
-            {
-                if (SelectionChanging.HasDelegate)
-                {
-                    await SelectionChanging.InvokeAsync(args);
-                }
-            }
-            return args;
+            return await SelectionChangeEventAction(action, args);
         }
 
         [JSInvokable]
         [EditorBrowsable(EditorBrowsableState.Never)]
         public async Task<QuickAccessToolbarEventArgs> QuickAccessToolbarEventAsync(QuickAccessToolbarEventArgs args)
         {
-            if (QuickAccessToolbarClicking.HasDelegate)
-            {
-                await QuickAccessToolbarClicking.InvokeAsync(args);
-            }
-            return args;
+            return await QuickAccessToolbarOpeningAction(args);
         }
 
         /// <summary>
-        /// Every action other than "fileOpenSuccess" raises FileOpenFailure. Nothing is returned.
+        /// The "FileOpened" action raises FileOpened. Nothing is returned.
         /// </summary>
         [JSInvokable]
         [EditorBrowsable(EditorBrowsableState.Never)]
         public async Task FileOpenEventAsync(string action, FileOpenEventArgs args)
         {
-            if (action == "fileOpenSuccess")
-            {
-                if (FileOpenSuccess.HasDelegate)
-                {
-                    await FileOpenSuccess.InvokeAsync(args);
-                }
-            }
-            else
-            {
-                if (FileOpenFailure.HasDelegate)
-                {
-                    await FileOpenFailure.InvokeAsync(args);
-                }
-            }
+            await RaiseFileOpenCallBack(action, args);
         }
 
         /// <summary>
-        /// Every action other than "saving" raises Saved.
+        /// The "BeforeSave" action raises Saving.
         /// </summary>
         [JSInvokable]
         [EditorBrowsable(EditorBrowsableState.Never)]
         public async Task<SaveEventArgs> BeforeSaveEventAsync(string action, SaveEventArgs args)
         {
-            if (action == "saving")
-            {
-                if (Saving.HasDelegate)
-                {
-                    await Saving.InvokeAsync(args);
-                }
-            }
-            else
-            {
-                if (Saved.HasDelegate)
-                {
-                    await Saved.InvokeAsync(args);
-                }
-            }
-            return args;
+            return await RaiseBeforeSaveCallBack(action, args);
         }
 
         [JSInvokable]
         [EditorBrowsable(EditorBrowsableState.Never)]
         public async Task<ImageFilterEventArgs> OnImageFilterEventAsync(ImageFilterEventArgs args)
         {
-            if (ImageFilter.HasDelegate)
-            {
-                await ImageFilter.InvokeAsync(args);
-            }
-            return args;
+            return await OnFilterChange(args);
         }
 
         [JSInvokable]
         [EditorBrowsable(EditorBrowsableState.Never)]
         public async Task<FinetuneEventArgs> OnFinetuneValueChangeAsync(FinetuneEventArgs args)
         {
-            if (FinetuneChange.HasDelegate)
-            {
-                await FinetuneChange.InvokeAsync(args);
-            }
-            return args;
+            return await OnFinetuneValueChange(args);
         }
 
         [JSInvokable]
         [EditorBrowsable(EditorBrowsableState.Never)]
         public async Task<ImageResizeEventArgs> OnImageResizingAsync(ImageResizeEventArgs args)
         {
-            if (ImageResizing.HasDelegate)
-            {
-                await ImageResizing.InvokeAsync(args);
-            }
-            return args;
+            return await OnResizeTriggerChange(args);
         }
 
         [JSInvokable]
         [EditorBrowsable(EditorBrowsableState.Never)]
         public async Task<FrameChangeEventArgs> OnFrameChangingAsync(FrameChangeEventArgs args)
         {
-            if (FrameChanging.HasDelegate)
-            {
-                await FrameChanging.InvokeAsync(args);
-            }
-            return args;
+            return await OnFrameChange(args);
         }
 
         internal override void ComponentDispose()
         {
             if (IsRendered)
             {
-                // Dispose cannot await, so the destroy call is started and not awaited. The empty
-                // continuation observes the task so a failing script call is not left unobserved
-                // during teardown.
-                InvokeMethod("dalbeVex.ImageEditor.destroy", dataId).ContinueWith(t => { }, TaskScheduler.Current);
+                // Dispose cannot await, so the destroy call is started and not awaited. The
+                // continuation raises Destroyed and observes the task, so a failing script call is
+                // not left unobserved during teardown.
+                InvokeMethod("sfBlazor.ImageEditor.destroy", dataId).ContinueWith(InvokeDestroyed, TaskScheduler.Current);
                 // Attributes are cleared only when the component had rendered. An editor that
                 // never rendered leaves them untouched.
                 if (HtmlAttributes != null)

@@ -334,6 +334,8 @@ namespace Syncfusion.Blazor.ImageEditor
             }
 
             await this.InvokeMethod("sfBlazor.ImageEditor.toolbarCreated", new object[] { this.dataId });
+            if (Toolbar != null)
+                await InvokeMethod("sfBlazor.ImageEditor.updateToolbar", dataId, Toolbar);
         }
     }
 }

@@ -8,6 +8,7 @@ using System.Drawing;
 using Syncfusion.Blazor.Internal;
 using Syncfusion.Blazor.SplitButtons;
 using Syncfusion.Blazor.Popups;
+using Syncfusion.Blazor.Navigations;
 using System.Timers;
 
 namespace Syncfusion.Blazor.ImageEditor
@@ -215,14 +216,14 @@ namespace Syncfusion.Blazor.ImageEditor
                 toolbarArgs.Event = args.Event;
                 // Unlike the other raisers, this call checks neither Delegates for null nor
                 // HasDelegate.
-                await Delegates.ToolbarItemClicked.InvokeAsync(toolbarArgs);
+                await Delegates.ToolbarItemClicked.InvokeAsync(new ClickEventArgs() { Item = new ItemModel() { Id = toolbarArgs.ToolBarItem } });
             }
             else if (args.Element != null && args.Element.GetAttribute("data-menu").Equals("transform-option"))
             {
                 ToolbarEventArgs toolbarArgs = new ToolbarEventArgs();
                 toolbarArgs.ToolBarItem = args.Element.GetAttribute("data-menu-item");
                 toolbarArgs.Event = args.Event;
-                await Delegates.ToolbarItemClicked.InvokeAsync(toolbarArgs);
+                await Delegates.ToolbarItemClicked.InvokeAsync(new ClickEventArgs() { Item = new ItemModel() { Id = toolbarArgs.ToolBarItem } });
             }
         }
 
@@ -251,6 +252,11 @@ namespace Syncfusion.Blazor.ImageEditor
             return args;
         }
 
+        /// <summary>
+        /// The toolbar features (crop, frame) that BottomToolbarCreated has set up.
+        /// </summary>
+        private List<string> CheckUpdates;
+
         private void InvokeDestroyed(Task task)
         {
             if (Delegates?.Destroyed.HasDelegate == true)
@@ -269,6 +275,26 @@ namespace Syncfusion.Blazor.ImageEditor
             {
                 await this.Delegates.Created.InvokeAsync();
             }
+
+            // Crop and frame setup runs when no custom toolbar is given, or when the given toolbar
+            // has an item with the matching prefix icon. Each feature found is recorded in
+            // CheckUpdates, which is created on first use, so a toolbar without both icons leaves
+            // it null or partly filled.
+            if (Toolbar == null || (Toolbar != null && Toolbar.Find(toolbarItem => toolbarItem.PrefixIcon == "e-ie-crop") != null))
+            {
+                CheckUpdates ??= new List<string>();
+                CheckUpdates.Add("CropObject");
+                await InvokeMethod("sfBlazor.ImageEditor.updateCrop", true);
+            }
+            if (Toolbar == null || (Toolbar != null && Toolbar.Find(toolbarItem => toolbarItem.PrefixIcon == "e-ie-frame") != null))
+            {
+                CheckUpdates ??= new List<string>();
+                CheckUpdates.Add("FrameObject");
+                await InvokeMethod("sfBlazor.ImageEditor.updateFrame");
+            }
+            // Canvas toolbar creation is requested only after crop and frame setup has been
+            // awaited, so it sees their state.
+            await InvokeMethod("sfBlazor.ImageEditor.canvasToolbarCreated", dataId); 
 
             // The page script is told the bottom toolbar exists after Created has run, and whether
             // or not any handler is bound, so the script side always gets this call.
