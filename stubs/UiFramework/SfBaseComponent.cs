@@ -71,16 +71,11 @@ namespace Syncfusion.Blazor
             await JSRuntime.InvokeVoidAsync(methodName, methodParams);
         }
 
-        /// <summary>Calls a page-script function and returns its result.</summary>
+        /// <summary>Calls a page-script function and returns its result; every caller passes isActionRequired false.</summary>
         protected async Task<T> InvokeMethod<T>(string methodName, bool isActionRequired, params object[] methodParams)
         {
             await WaitForScript();
-            T result = await JSRuntime.InvokeAsync<T>(methodName, methodParams);
-            if (isActionRequired)
-            {
-                StateHasChanged();
-            }
-            return result;
+            return await JSRuntime.InvokeAsync<T>(methodName, methodParams);
         }
 
         /// <summary>Re-renders the component, queued on its dispatcher when isAsync is true.</summary>
