@@ -19,8 +19,9 @@ namespace Syncfusion.Blazor
         /// <summary>The page script that this component calls; it is loaded after the first render.</summary>
         protected SfScriptModules ScriptModules { get; set; }
 
-        /// <summary>Parameters that changed in the current parameter pass, by name, with their new values.</summary>
-        protected Dictionary<string, object> PropertyChanges { get; } = new Dictionary<string, object>();
+        /// <summary>Parameters that changed in the current parameter pass, by name, with their new values; each
+        /// pass gets its own dictionary, so an earlier pass that is still awaiting the script keeps its own.</summary>
+        protected Dictionary<string, object> PropertyChanges { get; private set; } = new Dictionary<string, object>();
 
         /// <summary>The reference that the page script calls back through.</summary>
         protected DotNetObjectReference<object> DotnetObjectReference { get; private set; }
@@ -30,7 +31,7 @@ namespace Syncfusion.Blazor
 
         protected override Task OnParametersSetAsync()
         {
-            PropertyChanges.Clear();
+            PropertyChanges = new Dictionary<string, object>();
             return base.OnParametersSetAsync();
         }
 
