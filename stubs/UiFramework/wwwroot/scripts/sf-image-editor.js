@@ -1370,8 +1370,11 @@
             const ip = toImage(view(ed), screenPoint(ed, e));
             zoomTo(ed, ed.zoom + (e.deltaY < 0 ? WHEEL_ZOOM_STEP : -WHEEL_ZOOM_STEP), ip, 1);
         }, { signal: ed.abort.signal, passive: false });
-        // Main toolbar items that the component does not forward.
+        // Main toolbar items that the component does not forward, and the device layout's filter
+        // and transform menu items, which the component only reports to the host.
         ed.root.addEventListener('click', (e) => {
+            const menuItem = e.target.closest && e.target.closest('.e-ie-bottom-toolbar li[data-menu-item]');
+            if (menuItem) return toolbarClicked(ed, menuItem.dataset.menuItem);
             const item = e.target.closest && e.target.closest('.e-toolbar-item[data-item-id]');
             if (!item || !item.closest('.e-ie-main-toolbar') || !ed.enabled) return;
             const id = item.dataset.itemId;
