@@ -641,11 +641,12 @@ namespace Syncfusion.Blazor.ImageEditor
             }
             }
             // Only custom items reach this point, so i counts custom items only, starting at 1.
-            // Example: the second custom item for "rectangle" gets "e-ie-ct-rectangle2". An
-            // existing class has the suffix appended directly, so "foo" becomes
-            // "fooe-ie-ct-rectangle1".
-            item1.CssClass = string.IsNullOrEmpty(item1.CssClass) ? "e-ie-ct-" + shape + i.ToString() : item1.CssClass + "e-ie-ct-" + shape + i.ToString();
-            customToolbarItem.Add("." + item1.CssClass);
+            // Example: the second custom item for "rectangle" gets "e-ie-ct-rectangle2". The
+            // class from an earlier selection is replaced and the user's own classes are kept, so
+            // "foo" becomes "foo e-ie-ct-rectangle1".
+            var ctClass = "e-ie-ct-" + shape + i.ToString();
+            item1.CssClass = string.Join(" ", (item1.CssClass ?? "").Split(' ', System.StringSplitOptions.RemoveEmptyEntries).Where(cls => !cls.StartsWith("e-ie-ct-")).Append(ctClass));
+            customToolbarItem.Add("." + ctClass);
             // A copy is added to Toolbar only when no item there already has the same CssClass.
             // This keeps a rebuild from adding the same custom item twice.
             var flag = false;

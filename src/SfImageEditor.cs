@@ -153,9 +153,8 @@ namespace Syncfusion.Blazor.ImageEditor
                             break;
                         case "Enabled":
                             // Disabled and read-only states both add e-overlay, and the opacity
-                            // filter only dims the editor when disabled. A later IsReadOnly change
-                            // in the same pass overwrites this class string.
-                            mainCls = Enabled ? "e-image-editor e-control" : "e-image-editor e-control e-overlay";
+                            // filter only dims the editor when disabled.
+                            mainCls = Enabled && !IsReadOnly ? "e-image-editor e-control" : "e-image-editor e-control e-overlay";
                             mainDivOpacity = Enabled ? "none" : "opacity(0.5)";
                             await this.InvokeMethod("sfBlazor.ImageEditor.onPropertyChanged", new object[] { dataId, "disabled", Enabled});
                             break;
@@ -174,9 +173,8 @@ namespace Syncfusion.Blazor.ImageEditor
                             await this.InvokeMethod("sfBlazor.ImageEditor.onPropertyChanged", new object[] { dataId, "allowUndoRedo", AllowUndoRedo});
                             break;
                         case "IsReadOnly":
-                            // The class is rebuilt without consulting Enabled, so toggling
-                            // read-only off clears the overlay even while the editor is disabled.
-                            mainCls = IsReadOnly ? "e-image-editor e-control e-overlay" : "e-image-editor e-control";
+                            // The overlay stays while the editor is still disabled.
+                            mainCls = IsReadOnly || !Enabled ? "e-image-editor e-control e-overlay" : "e-image-editor e-control";
                             await this.InvokeMethod("sfBlazor.ImageEditor.onPropertyChanged", new object[] { dataId, "isReadOnly", IsReadOnly});
                             break;
                         case "ShowQuickAccessToolbar":

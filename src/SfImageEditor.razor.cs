@@ -271,7 +271,7 @@ namespace Syncfusion.Blazor.ImageEditor
         {
             // This is the device half of the Created split in OnAfterRenderAsync; the condition
             // must stay the mirror of that one, or Created fires twice or never.
-            if (this.Delegates?.Created.HasDelegate == true && this.IsDevice)
+            if (this.Delegates?.Created.HasDelegate == true && this.IsDevice && ImageEditorTemplate?.ToolbarTemplate == null)
             {
                 await this.Delegates.Created.InvokeAsync();
             }

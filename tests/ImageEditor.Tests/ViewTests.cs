@@ -86,7 +86,7 @@ public class ViewTests : EditorTestContext
             if (!args.Cancel)
             {
                 args.ToolbarItems.RemoveAll(item => item.Name == "Duplicate");
-                args.ToolbarItems.Add(new ImageEditorToolbarItemModel { Id = "stamp", Text = "Stamp" });
+                args.ToolbarItems.Add(new ImageEditorToolbarItemModel { Id = "stamp", Text = "Stamp", CssClass = "stamp" });
             }
         }));
 
@@ -94,7 +94,7 @@ public class ViewTests : EditorTestContext
         var draw = Args("drawShape");
         Assert.Equal(new object[] { Id, "rectangle" }, draw[..2]);
         Assert.Equal(new[] { ".e-ie-toolbar-annotation", ".e-ie-toolbar-main-separator", ".e-ie-toolbar-e-shape-fill-color", ".e-ie-toolbar-e-shape-color", ".e-ie-toolbar-e-shape-size", ".e-ie-toolbar-main-delete-btn", ".e-ie-ct-rectangle1" }, draw[2]);
-        Assert.Equal("Stamp", cut.Find(".e-ie-contextual-toolbar .e-ie-ct-rectangle1").TextContent.Trim());
+        Assert.Equal("Stamp", cut.Find(".e-ie-contextual-toolbar .stamp.e-ie-ct-rectangle1").TextContent.Trim());
         Assert.Empty(cut.FindAll($"{Main} .e-ie-ct-rectangle1"));
         Assert.Equal("e-btn-icon e-icons e-rectangle", Icon(".e-ie-toolbar-annotation"));
 
@@ -108,8 +108,8 @@ public class ViewTests : EditorTestContext
         await cut.WaitForAssertionAsync(() => Assert.Contains(Calls("updateToolbar"), c => c.Arguments[1] is List<string>));
         var shown = Assert.IsType<List<string>>(Args("updateToolbar")[1]);
         Assert.Equal(new[] { ".e-ie-toolbar-annotation", ".e-ie-toolbar-main-separator" }, shown.Take(2));
-        Assert.All(shown.Skip(2), selector => Assert.Equal("Stamp", cut.Find($".e-ie-contextual-toolbar {selector}").TextContent.Trim()));
-        Assert.Single(shown.Skip(2));
+        Assert.Equal(new[] { ".e-ie-ct-ellipse1" }, shown.Skip(2));
+        Assert.Equal("Stamp", cut.Find(".e-ie-contextual-toolbar .stamp.e-ie-ct-ellipse1").TextContent.Trim());
         Assert.Equal("e-btn-icon e-icons e-circle", Icon(".e-ie-toolbar-annotation"));
     }
 
