@@ -8,7 +8,7 @@ using Xunit;
 namespace ImageEditor.Tests;
 
 /// <summary>
-/// One test per job of the public API (SfImageEditor.4.cs): the script function each call names,
+/// One test per job of the public API (SfImageEditor.Methods.cs): the script function each call names,
 /// the arguments it hands over in the script's positional order, and what it makes of the answer.
 /// </summary>
 public class ApiTests : EditorTestContext
