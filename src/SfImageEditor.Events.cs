@@ -33,35 +33,35 @@ namespace Syncfusion.Blazor.ImageEditor
             switch (args.Item.Id)
             {
                 case "pen":
-                    ToolbarEventArgs toolbarf = null;
+                    ToolbarEventArgs penToolbarArgs = null;
                     if (Delegates != null && Delegates.ToolbarUpdating.HasDelegate)
                     {
-                        toolbarf = new ToolbarEventArgs() { Cancel = false, ToolbarType = ShapeType.FreehandDraw };
-                        toolbarf.ToolbarItems = new List<ImageEditorToolbarItemModel>()
+                        penToolbarArgs = new ToolbarEventArgs() { Cancel = false, ToolbarType = ShapeType.FreehandDraw };
+                        penToolbarArgs.ToolbarItems = new List<ImageEditorToolbarItemModel>()
                         {
                             new ImageEditorToolbarItemModel(){ Name = "StrokeColor" },
                             new ImageEditorToolbarItemModel(){ Name = "StrokeWidth" },
                             new ImageEditorToolbarItemModel(){ Name = "Duplicate" },
                             new ImageEditorToolbarItemModel(){ Name = "Remove" }
                         };
-                        await Delegates.ToolbarUpdating.InvokeAsync(toolbarf);
+                        await Delegates.ToolbarUpdating.InvokeAsync(penToolbarArgs);
                         // Registers the list as the handler left it, so items the host added,
                         // removed or reordered reach the contextual toolbar. This runs before
                         // drawShape, which receives customToolbarItem.
-                        AddContextualToolbarItem(args.Item.Id, toolbarf.ToolbarItems);
+                        AddContextualToolbarItem(args.Item.Id, penToolbarArgs.ToolbarItems);
                     }
-                    // Drawing goes ahead when no ToolbarUpdating handler exists (toolbarf stays
+                    // Drawing goes ahead when no ToolbarUpdating handler exists (penToolbarArgs stays
                     // null) or when the handler left Cancel false. Setting Cancel to true stops
                     // the pen from starting at all, not just its toolbar.
-                    if ((toolbarf == null || !toolbarf.Cancel))
+                    if (penToolbarArgs == null || !penToolbarArgs.Cancel)
                         await base.InvokeMethod("sfBlazor.ImageEditor.drawShape", new object[] { dataId, args.Item.Id, customToolbarItem });
                     break;
                 case "image":
-                    ToolbarEventArgs toolbari = null;
+                    ToolbarEventArgs imageToolbarArgs = null;
                     if (Delegates != null && Delegates.ToolbarUpdating.HasDelegate)
                     {
-                        toolbari = new ToolbarEventArgs() { Cancel = false, ToolbarType = ShapeType.Image };
-                        toolbari.ToolbarItems = new List<ImageEditorToolbarItemModel>() {
+                        imageToolbarArgs = new ToolbarEventArgs() { Cancel = false, ToolbarType = ShapeType.Image };
+                        imageToolbarArgs.ToolbarItems = new List<ImageEditorToolbarItemModel>() {
                             new ImageEditorToolbarItemModel(){ Name = "RotateLeft" },
                             new ImageEditorToolbarItemModel(){ Name = "RotateRight" },
                             new ImageEditorToolbarItemModel(){ Name = "HorizontalFlip" },
@@ -70,18 +70,18 @@ namespace Syncfusion.Blazor.ImageEditor
                             new ImageEditorToolbarItemModel(){ Name = "Duplicate" },
                             new ImageEditorToolbarItemModel(){ Name = "Remove" }
                         };
-                        await Delegates.ToolbarUpdating.InvokeAsync(toolbari);
-                        AddContextualToolbarItem(args.Item.Id, toolbari.ToolbarItems);
+                        await Delegates.ToolbarUpdating.InvokeAsync(imageToolbarArgs);
+                        AddContextualToolbarItem(args.Item.Id, imageToolbarArgs.ToolbarItems);
                     }
-                    if ((toolbari == null || !toolbari.Cancel))
+                    if (imageToolbarArgs == null || !imageToolbarArgs.Cancel)
                         await base.InvokeMethod("sfBlazor.ImageEditor.drawShape", new object[] { dataId, args.Item.Id, customToolbarItem });
                     break;
                 case "text":
-                    ToolbarEventArgs toolbart = null;
+                    ToolbarEventArgs textToolbarArgs = null;
                     if (Delegates != null && Delegates.ToolbarUpdating.HasDelegate)
                     {
-                        toolbart = new ToolbarEventArgs() { Cancel = false, ToolbarType = ShapeType.Text };
-                        toolbart.ToolbarItems = new List<ImageEditorToolbarItemModel>() {
+                        textToolbarArgs = new ToolbarEventArgs() { Cancel = false, ToolbarType = ShapeType.Text };
+                        textToolbarArgs.ToolbarItems = new List<ImageEditorToolbarItemModel>() {
                             new ImageEditorToolbarItemModel(){ Name = "FontFamily" },
                             new ImageEditorToolbarItemModel(){ Name = "FontSize" },
                             new ImageEditorToolbarItemModel(){ Name = "FontColor" },
@@ -91,21 +91,21 @@ namespace Syncfusion.Blazor.ImageEditor
                             new ImageEditorToolbarItemModel(){ Name = "Remove" },
                             new ImageEditorToolbarItemModel(){ Name = "Text" }
                         };
-                        await Delegates.ToolbarUpdating.InvokeAsync(toolbart);
-                        AddContextualToolbarItem(args.Item.Id, toolbart.ToolbarItems);
+                        await Delegates.ToolbarUpdating.InvokeAsync(textToolbarArgs);
+                        AddContextualToolbarItem(args.Item.Id, textToolbarArgs.ToolbarItems);
                     }
-                    if ((toolbart == null || !toolbart.Cancel))
+                    if (textToolbarArgs == null || !textToolbarArgs.Cancel)
                         await base.InvokeMethod("sfBlazor.ImageEditor.drawShape", new object[] { dataId, args.Item.Id, customToolbarItem });
                     break;
                 // Every id other than pen, image and text is treated as a shape. The toolbar type
                 // comes from GetShapeType, and the starting list is fill, stroke, duplicate and
                 // remove.
                 default:
-                    ToolbarEventArgs toolbar = null;
+                    ToolbarEventArgs shapeToolbarArgs = null;
                     if (Delegates != null && Delegates.ToolbarUpdating.HasDelegate)
                     {
-                        toolbar = new ToolbarEventArgs() { Cancel = false, ToolbarType = GetShapeType(args.Item.Id) };
-                        toolbar.ToolbarItems = new List<ImageEditorToolbarItemModel>() {
+                        shapeToolbarArgs = new ToolbarEventArgs() { Cancel = false, ToolbarType = GetShapeType(args.Item.Id) };
+                        shapeToolbarArgs.ToolbarItems = new List<ImageEditorToolbarItemModel>() {
                             new ImageEditorToolbarItemModel(){ Name = "FillColor" },
                             new ImageEditorToolbarItemModel(){ Name = "StrokeColor" },
                             new ImageEditorToolbarItemModel(){ Name = "StrokeWidth" },
@@ -117,7 +117,7 @@ namespace Syncfusion.Blazor.ImageEditor
                         // handler only ever sees the reduced list.
                         if (args.Item.Id == "line" || args.Item.Id == "path")
                         {
-                            toolbar.ToolbarItems = new List<ImageEditorToolbarItemModel>() {
+                            shapeToolbarArgs.ToolbarItems = new List<ImageEditorToolbarItemModel>() {
                             new ImageEditorToolbarItemModel(){ Name = "StrokeColor" },
                             new ImageEditorToolbarItemModel(){ Name = "StrokeWidth" },
                             new ImageEditorToolbarItemModel(){ Name = "Duplicate" },
@@ -128,7 +128,7 @@ namespace Syncfusion.Blazor.ImageEditor
                         // captions were set at the top of this method.
                         if (args.Item.Id == "arrow")
                         {
-                            toolbar.ToolbarItems = new List<ImageEditorToolbarItemModel>() {
+                            shapeToolbarArgs.ToolbarItems = new List<ImageEditorToolbarItemModel>() {
                             new ImageEditorToolbarItemModel(){ Name = "StrokeColor" },
                             new ImageEditorToolbarItemModel(){ Name = "StrokeWidth" },
                             new ImageEditorToolbarItemModel(){ Name = "Start" },
@@ -137,10 +137,10 @@ namespace Syncfusion.Blazor.ImageEditor
                             new ImageEditorToolbarItemModel(){ Name = "Remove" }
                             };
                         }
-                        await Delegates.ToolbarUpdating.InvokeAsync(toolbar);
-                        AddContextualToolbarItem(args.Item.Id, toolbar.ToolbarItems);
+                        await Delegates.ToolbarUpdating.InvokeAsync(shapeToolbarArgs);
+                        AddContextualToolbarItem(args.Item.Id, shapeToolbarArgs.ToolbarItems);
                     }
-                    if ((toolbar == null || !toolbar.Cancel))
+                    if (shapeToolbarArgs == null || !shapeToolbarArgs.Cancel)
                         await base.InvokeMethod("sfBlazor.ImageEditor.drawShape", new object[] { dataId, args.Item.Id, customToolbarItem });
                     break;
             }

@@ -524,7 +524,7 @@ namespace Syncfusion.Blazor.ImageEditor
         [EditorBrowsable(EditorBrowsableState.Never)]
         public async Task<ImageEditorClickEventArgs> ClickEventAsync(string action, ImageEditorClickEventArgs args)
         {
-            return await RaiseRotateCallBack(action, args);
+            return await RaiseClickCallBack(action, args);
         }
 
         [JSInvokable]
@@ -555,7 +555,7 @@ namespace Syncfusion.Blazor.ImageEditor
         [EditorBrowsable(EditorBrowsableState.Never)]
         public async Task<CropEventArgs> CropEventAsync(string action, CropEventArgs args)
         {
-            return await RaiseCropcallBack(action, args);
+            return await RaiseCropCallBack(action, args);
         }
 
         [JSInvokable]

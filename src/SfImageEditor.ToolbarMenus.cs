@@ -525,7 +525,7 @@ namespace Syncfusion.Blazor.ImageEditor
         /// Builds the list of CSS selectors that the context toolbar shows for a shape. An image
         /// gets no annotation button or main separator. Every other shape starts with both.
         /// </summary>
-        private void AddContextualToolbarItem(string shape, List<ImageEditorToolbarItemModel> item)
+        private void AddContextualToolbarItem(string shape, List<ImageEditorToolbarItemModel> items)
         {
             var i = 1;
             if (shape == "image") {
@@ -541,14 +541,14 @@ namespace Syncfusion.Blazor.ImageEditor
             // Named items map to built-in selectors, and hidden or disabled ones are skipped.
             // Items with a null Name are treated as custom items and fall through to the code
             // below.
-            foreach (var item1 in item)
+            foreach (var toolbarItem in items)
             {
-             if (item1.Name != null) {
-            if (!item1.Visible || item1.Disabled)
+             if (toolbarItem.Name != null) {
+            if (!toolbarItem.Visible || toolbarItem.Disabled)
             {
                 continue;
             }
-            switch (item1.Name)
+            switch (toolbarItem.Name)
             {
             case "FontFamily":
                 this.customToolbarItem.Add(".e-ie-toolbar-e-font-family");
@@ -645,23 +645,23 @@ namespace Syncfusion.Blazor.ImageEditor
             // class from an earlier selection is replaced and the user's own classes are kept, so
             // "foo" becomes "foo e-ie-ct-rectangle1".
             var ctClass = "e-ie-ct-" + shape + i.ToString();
-            item1.CssClass = string.Join(" ", (item1.CssClass ?? "").Split(' ', System.StringSplitOptions.RemoveEmptyEntries).Where(cls => !cls.StartsWith("e-ie-ct-")).Append(ctClass));
+            toolbarItem.CssClass = string.Join(" ", (toolbarItem.CssClass ?? "").Split(' ', System.StringSplitOptions.RemoveEmptyEntries).Where(cls => !cls.StartsWith("e-ie-ct-")).Append(ctClass));
             customToolbarItem.Add("." + ctClass);
             // A copy is added to Toolbar only when no item there already has the same CssClass.
             // This keeps a rebuild from adding the same custom item twice.
-            var flag = false;
-            foreach (var i1 in this.Toolbar)
+            var itemExist = false;
+            foreach (var existingItem in this.Toolbar)
             {
-                if (i1.CssClass == item1.CssClass)
+                if (existingItem.CssClass == toolbarItem.CssClass)
                 {
-                    flag = true;
+                    itemExist = true;
                     break;
                 }
             }
 
-            if (!flag)
+            if (!itemExist)
             {
-                Toolbar.Add(new ImageEditorToolbarItemModel { CssClass= item1.CssClass, Id = item1.Id, HtmlAttributes = item1.HtmlAttributes, Disabled = item1.Disabled, Type = item1.Type, Width = item1.Width, TooltipText = item1.TooltipText, Text = item1.Text, Align = item1.Align, PrefixIcon = item1.PrefixIcon, SuffixIcon = item1.SuffixIcon, ShowTextOn = item1.ShowTextOn, ShowAlwaysInPopup = item1.ShowAlwaysInPopup, Overflow = item1.Overflow, TabIndex = item1.TabIndex});
+                Toolbar.Add(new ImageEditorToolbarItemModel { CssClass= toolbarItem.CssClass, Id = toolbarItem.Id, HtmlAttributes = toolbarItem.HtmlAttributes, Disabled = toolbarItem.Disabled, Type = toolbarItem.Type, Width = toolbarItem.Width, TooltipText = toolbarItem.TooltipText, Text = toolbarItem.Text, Align = toolbarItem.Align, PrefixIcon = toolbarItem.PrefixIcon, SuffixIcon = toolbarItem.SuffixIcon, ShowTextOn = toolbarItem.ShowTextOn, ShowAlwaysInPopup = toolbarItem.ShowAlwaysInPopup, Overflow = toolbarItem.Overflow, TabIndex = toolbarItem.TabIndex});
             }
             i++;
             }

@@ -56,7 +56,7 @@ namespace Syncfusion.Blazor.ImageEditor
         private List<ImageEditorDropdownItem> arrowToolbarItem;
         private List<ImageEditorDropdownItem> frameSizeToolbarItem;
         private List<ImageEditorDropdownItem> frameRadiusToolbarItem;
-        private List<ImageEditorDropdownItem> frameAmntToolbarItem;
+        private List<ImageEditorDropdownItem> frameAmountToolbarItem;
         private List<ImageEditorDropdownItem> frameBorderToolbarItem;
 
         #endregion
@@ -285,7 +285,7 @@ namespace Syncfusion.Blazor.ImageEditor
                 new ImageEditorDropdownItem() { ID = "80", Text = "80%" },
                 new ImageEditorDropdownItem() { ID = "100", Text = "100%"}
             };
-            frameAmntToolbarItem = new List<ImageEditorDropdownItem>()
+            frameAmountToolbarItem = new List<ImageEditorDropdownItem>()
             {
                 new ImageEditorDropdownItem(){ ID = "1", Text = "1"},
                 new ImageEditorDropdownItem() { ID = "2", Text = "2" },

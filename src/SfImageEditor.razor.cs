@@ -174,7 +174,7 @@ namespace Syncfusion.Blazor.ImageEditor
         /// nothing; the same args instance is returned, so changes a handler makes (such as
         /// cancelling) reach the caller.
         /// </summary>
-        internal async Task<ImageEditorClickEventArgs> RaiseRotateCallBack(string action, ImageEditorClickEventArgs args)
+        internal async Task<ImageEditorClickEventArgs> RaiseClickCallBack(string action, ImageEditorClickEventArgs args)
         {
             if (Delegates?.Clicked.HasDelegate == true && action == "click")
             {
@@ -184,7 +184,7 @@ namespace Syncfusion.Blazor.ImageEditor
             return args;
         }
 
-        internal async Task<CropEventArgs> RaiseCropcallBack(string action, CropEventArgs args)
+        internal async Task<CropEventArgs> RaiseCropCallBack(string action, CropEventArgs args)
         {
             if (Delegates?.Cropping.HasDelegate == true && action == "OnCrop")
             {
