@@ -23,7 +23,6 @@ namespace Syncfusion.Blazor.ImageEditor
     }
 
     /// <summary>
-    /// A named 32-bit integer constant.
     /// The enumeration of the filters available in ImageEditor.
     /// </summary>
     [JsonConverter(typeof(JsonStringEnumConverter))]

@@ -12,9 +12,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Globalization;
 using System.Threading.Tasks;
-/// <summary>
-/// Represents the SfImageEditor component.
-/// </summary>
 namespace Syncfusion.Blazor.ImageEditor
 {
     public partial class SfImageEditor : SfBaseComponent
@@ -38,11 +35,9 @@ namespace Syncfusion.Blazor.ImageEditor
                 for (var i = 0; i < args.ToolbarItems.Count; i++)
                 {
                     var item = args.ToolbarItems[i];
-                    var itemName = item.Name;
-                    if (itemName != null)
+                    if (item.Name != null)
                     {
-                        var isVisible = item.Visible;
-                        if (!isVisible)
+                        if (!item.Visible)
                         {
                             // Hidden named items are removed in place. Stepping i back keeps the
                             // item that slides into this slot from being skipped.
@@ -77,7 +72,7 @@ namespace Syncfusion.Blazor.ImageEditor
                                 {
                                     CssClass = item.CssClass,
                                     Id = item.Id,
-                                    HtmlAttributes = (Dictionary<string, object>)item.HtmlAttributes,
+                                    HtmlAttributes = item.HtmlAttributes,
                                     Disabled = item.Disabled,
                                     Type = item.Type,
                                     Width = item.Width,
@@ -102,7 +97,7 @@ namespace Syncfusion.Blazor.ImageEditor
             }
 
             // When args is null, it is returned as it came.
-            return args!;
+            return args;
         }
 
         /// <summary>
@@ -118,7 +113,7 @@ namespace Syncfusion.Blazor.ImageEditor
                 await this.Delegates.Rotating.InvokeAsync(args);
             }
 
-            return args!;
+            return args;
         }
 
         /// <summary>
@@ -138,7 +133,7 @@ namespace Syncfusion.Blazor.ImageEditor
                 await this.Delegates.OnSelectionResizeEnd.InvokeAsync(args);
             }
 
-            return args!;
+            return args;
         }
 
         /// <summary>
@@ -197,7 +192,7 @@ namespace Syncfusion.Blazor.ImageEditor
                     break;
             }
 
-            return args!;
+            return args;
         }
 
         /// <summary>

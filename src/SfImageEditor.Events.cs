@@ -17,7 +17,7 @@ namespace Syncfusion.Blazor.ImageEditor
         /// contextual toolbar, lets the host edit or cancel it through ToolbarUpdating, and then
         /// asks the client to start drawing.
         /// </summary>
-        private async Task OnMenuSelected(Syncfusion.Blazor.SplitButtons.MenuEventArgs args)
+        private async Task OnMenuSelected(MenuEventArgs args)
         {
             // Remembers the chosen icon whether or not drawing is later cancelled.
             annotationIcon = args.Item.IconCss;

@@ -387,7 +387,7 @@ namespace Syncfusion.Blazor.ImageEditor
             await InvokeMethod("sfBlazor.ImageEditor.contextualToolbarClicked", dataId, args.Item.Id);
         }
 
-        async Task SliderValueChanged(Syncfusion.Blazor.Inputs.SliderChangeEventArgs<int> args)
+        async Task SliderValueChanged(SliderChangeEventArgs<int> args)
         {
             await InvokeMethod("sfBlazor.ImageEditor.updateSliderValue", dataId, sliderLabel, args.Value);
         }

@@ -156,18 +156,18 @@ namespace Syncfusion.Blazor.ImageEditor
             }
         }
 
-        private System.Collections.Generic.Dictionary<string, object> attributes = new System.Collections.Generic.Dictionary<string, object>();
+        private Dictionary<string, object> attributes = new Dictionary<string, object>();
 
-        private System.Collections.Generic.Dictionary<string, object> toolbarAttributes = new System.Collections.Generic.Dictionary<string, object>();
+        private Dictionary<string, object> toolbarAttributes = new Dictionary<string, object>();
 
-        private System.Collections.Generic.Dictionary<string, object> bottomToolbarAttributes = new System.Collections.Generic.Dictionary<string, object>();
+        private Dictionary<string, object> bottomToolbarAttributes = new Dictionary<string, object>();
 
-        private System.Collections.Generic.Dictionary<string, object> canvasToolbarAttributes = new System.Collections.Generic.Dictionary<string, object>();
+        private Dictionary<string, object> canvasToolbarAttributes = new Dictionary<string, object>();
 
         /// <summary>
         /// Caps typed input in the numeric box at four characters.
         /// </summary>
-        private System.Collections.Generic.Dictionary<string, object> NumAttr = new System.Collections.Generic.Dictionary<string, object>() { { "maxlength", "4" } };
+        private Dictionary<string, object> NumAttr = new Dictionary<string, object>() { { "maxlength", "4" } };
 
         /// <summary>
         /// Each raiser fires its host event only for one exact action string and otherwise does
@@ -204,7 +204,7 @@ namespace Syncfusion.Blazor.ImageEditor
             return args;
         }
 
-        internal async Task RaiseMenuSelectedCallBack(Syncfusion.Blazor.SplitButtons.MenuEventArgs args)
+        internal async Task RaiseMenuSelectedCallBack(MenuEventArgs args)
         {
             // Basic-filter and transform-option items both map to a ToolbarItemClicked event
             // carrying the item's data-menu-item value; any other data-menu value, or a null

@@ -32,7 +32,7 @@ namespace Syncfusion.Blazor.ImageEditor.Internal
         [Parameter] public List<ImageEditorDropdownItem> Items { get; set; }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
-        [Parameter] public EventCallback<Syncfusion.Blazor.SplitButtons.OpenCloseMenuEventArgs> DropdownButtonOpenEvent { get; set; }
+        [Parameter] public EventCallback<OpenCloseMenuEventArgs> DropdownButtonOpenEvent { get; set; }
         [EditorBrowsable(EditorBrowsableState.Never)]
         [Parameter] public EventCallback<MenuEventArgs> SelectedEvent { get; set; }
         [EditorBrowsable(EditorBrowsableState.Never)]
